@@ -1,5 +1,4 @@
-// The start: does Unity's part for the game. It builds the game's scene as the Unity scene holds it, runs its frames and makes a player's taps.
-// Each argument is one round: the tiles tapped (the start tile first) before one is let pass; then the after-death scores and a start-over.
+// The start: does Unity's part for the game (its scene, frames and taps). Each argument is a round: the tiles tapped before one is let pass.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -46,18 +45,22 @@ public static class Game
         while (!Control.AfterDeathCanvas.activeSelf)
         {
             Frame();
-            var lowest = Tiles.Where(t => t.GetComponent<Button>().interactable).OrderBy(Height).First();
-            if (taps > 1 && Height(lowest) < Camera.main.transform.position.y - 4 && Tap(lowest))
+            if (taps > 1 && TapLowest())
             {
                 taps--;
             }
         }
     }
 
+    public static bool TapLowest()
+    {
+        var lowest = Tiles.Where(t => t.GetComponent<Button>().interactable).OrderBy(Height).First();
+        return Height(lowest) < Camera.main.transform.position.y - 4 && Tap(lowest);
+    }
+
     private static void BuildScene()
     {
         var control = new GameObject("Main Camera", typeof(Camera), typeof(AudioSource), typeof(Everythingcontrol)).GetComponent<Everythingcontrol>();
-        control.transform.localPosition = new Vector3(0, 0, -10);
         control.MainUI = new GameObject("MainUI", typeof(RectTransform), typeof(CanvasGroup));
         control.MainUI.transform.localScale = 2.45f / 127.1f;
         control.Tile = new GameObject("Tile", typeof(RectTransform), typeof(Button), typeof(Image), typeof(Animator), typeof(TilesScript));

@@ -1,4 +1,4 @@
-// Stand-in for Unity Ads: every placement is ready, and showing one writes a line and reports how the viewer left it.
+// Stand-in for Unity Ads: every placement is ready; showing one writes a line and reports how the viewer left it.
 using System;
 
 namespace UnityEngine.Advertisements

@@ -10,31 +10,26 @@ namespace UnityEngine
     {
         public float x, y, z;
 
-        public Vector3(float x, float y, float z)
-        {
-            this.x = x;
-            this.y = y;
-            this.z = z;
-        }
+        public Vector3(float x, float y, float z) => (this.x, this.y, this.z) = (x, y, z);
 
-        public static Vector3 up => new Vector3(0, 1, 0);
+        public static Vector3 up => new(0, 1, 0);
 
-        public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
+        public static Vector3 operator +(Vector3 a, Vector3 b) => new(a.x + b.x, a.y + b.y, a.z + b.z);
 
-        public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
+        public static Vector3 operator *(Vector3 a, float d) => new(a.x * d, a.y * d, a.z * d);
     }
 
     public static class Engine
     {
         public static Action[] Scenes;
-        public static readonly List<GameObject> Objects = new List<GameObject>();
-        internal static readonly List<(MonoBehaviour Target, string Method, float At, float Repeat)> Invokes = new List<(MonoBehaviour, string, float, float)>();
+        public static readonly List<GameObject> Objects = new();
+        internal static readonly List<(MonoBehaviour Target, string Method, float At, float Repeat)> Invokes = new();
 
         public static void Frame(float deltaTime)
         {
             Time.deltaTime = deltaTime;
             Time.time += deltaTime;
-            var scripts = Objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+            var scripts = Objects.Where(o => o.activeSelf).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
             foreach (var script in scripts.Where(s => !s.started))
             {
                 script.started = true;
@@ -78,14 +73,11 @@ namespace UnityEngine
             var copy = Copy(original, null, map);
             foreach (var component in map.Values.OfType<Component>())
             {
-                for (var type = component.GetType(); type != typeof(Object); type = type.BaseType)
+                foreach (var field in component.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
                 {
-                    foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (field.GetValue(component) is Object value && map.TryGetValue(value, out var mapped))
                     {
-                        if (field.GetValue(component) is Object value && map.TryGetValue(value, out var mapped))
-                        {
-                            field.SetValue(component, mapped);
-                        }
+                        field.SetValue(component, mapped);
                     }
                 }
             }
@@ -106,7 +98,7 @@ namespace UnityEngine
             map[original] = copy;
             copy.components.Clear();
             original.components.ForEach(c => map[c] = copy.Add(c.Clone()));
-            copy.transform.children = new List<Transform>();
+            copy.transform.children = new();
             copy.transform.SetParent(parent, false);
             original.transform.children.ForEach(c => Copy(c.gameObject, copy.transform, map));
             return copy;
@@ -117,7 +109,7 @@ namespace UnityEngine
     {
         public string name;
         public bool activeSelf = true;
-        internal readonly List<Component> components = new List<Component>();
+        internal readonly List<Component> components = new();
 
         public GameObject(string name, params Type[] components)
         {
@@ -130,8 +122,6 @@ namespace UnityEngine
         }
 
         public Transform transform => GetComponent<Transform>();
-
-        public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
         public void SetActive(bool value) => activeSelf = value;
 
@@ -161,7 +151,7 @@ namespace UnityEngine
         public Vector3 localPosition;
         public float localScale = 1;
         public Transform parent { get; internal set; }
-        internal List<Transform> children = new List<Transform>();
+        internal List<Transform> children = new();
 
         public Vector3 position => parent == null ? localPosition : parent.position + localPosition * parent.lossyScale;
 
@@ -208,14 +198,14 @@ namespace UnityEngine
 
     public static class Random
     {
-        private static readonly System.Random Generator = new System.Random();
+        private static readonly System.Random Generator = new();
 
         public static int Range(int min, int max) => Generator.Next(min, max);
     }
 
     public static class PlayerPrefs
     {
-        private static readonly Dictionary<string, int> Values = new Dictionary<string, int>();
+        private static readonly Dictionary<string, int> Values = new();
 
         public static int GetInt(string key) => Values.TryGetValue(key, out var value) ? value : 0;
 
