@@ -1,4 +1,4 @@
-// Stand-in for Unity Ads: every placement is ready; showing one writes a line and reports how the viewer left it.
+// Stand-in for Unity Ads: every placement is ready unless a test says not; showing one writes a line and reports how the viewer left it.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -19,7 +19,9 @@ namespace UnityEngine.Advertisements
     {
         public static ShowResult ViewerResult = ShowResult.Finished;
 
-        public static bool IsReady(string placementId) => true;
+        public static bool Ready = true;
+
+        public static bool IsReady(string placementId) => Ready;
 
         public static void Show(string placementId, ShowOptions showOptions)
         {

@@ -31,9 +31,15 @@ public class AdsTests
             Advertisement.ViewerResult = result;
             AdsManager.Instance.ShowVideoAd(() => runs++);
             Advertisement.ViewerResult = ShowResult.Finished;
+            AdsManager.Instance.ShowVideoAd();
             Assert.Equal(1, runs);
             Assert.True(AdsManager.Instance.IsVideoAdReady());
         }
+        Advertisement.Ready = false;
+        AdsManager.Instance.ShowVideoAd(() => runs++);
+        Advertisement.Ready = true;
+        AdsManager.Instance.ShowVideoAd();
+        Assert.Equal(1, runs);
     }
 
     [Fact]

@@ -24,6 +24,7 @@ public class UnityAds : AdsProviderBase
     {
         if (!IsVideoAdReady())
         {
+            FinalizeAd = null;
             return;
         }
         
@@ -61,8 +62,10 @@ public class UnityAds : AdsProviderBase
                 OnFinalizeAd();
                 break;
             case ShowResult.Skipped:
+                FinalizeAd = null;
                 break;
             case ShowResult.Failed:
+                FinalizeAd = null;
                 break;
         }
     }
