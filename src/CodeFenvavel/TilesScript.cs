@@ -51,8 +51,7 @@ public class TilesScript : MonoBehaviour
 
         if (ArBuvoJauSpaustas == false)
         {
-            Vector3 U = taskaskurmire.transform.position;
-            if (U.y < Camera.main.transform.position.y - 5 && vienas == false) //jeigu matosi tile kuris nebuvo spaustas
+            if (taskaskurmire.transform.position.y < Camera.main.transform.position.y - 5 && vienas == false) //jeigu matosi tile kuris nebuvo spaustas
             {
                 Everythingcontrol.isHeDead = true;
                 GetComponent<Animator>().SetTrigger("Pressed");
@@ -60,8 +59,7 @@ public class TilesScript : MonoBehaviour
             }
         }
 
-        Vector3 k = taskaskurmire.transform.position;
-        if (k.y < Camera.main.transform.position.y - 10) //Jeigu nesimato
+        if (taskaskurmire.transform.position.y < Camera.main.transform.position.y - 10) //Jeigu nesimato
         {
             Destroy(gameObject);
         }
