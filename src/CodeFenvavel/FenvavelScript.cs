@@ -10,7 +10,7 @@ public class Everythingcontrol : MonoBehaviour
 
     private float Yaxis;
     private int lastPos;
-    private int m;
+    private int pos;
     
     public float StartMusicAfter = 2f;
 
@@ -108,17 +108,17 @@ public class Everythingcontrol : MonoBehaviour
     private void CreateTheTiles()
     {
 
-        lastPos = m;
+        lastPos = pos;
 
-        while (m == lastPos)
+        while (pos == lastPos)
         {
-            m = UnityEngine.Random.Range(0, 4);
+            pos = UnityEngine.Random.Range(0, 4);
         }
 
         TilespozY += 127.1f;
 
         GameObject newTile = Instantiate(Tile);
-        newTile.GetComponent<RectTransform>().anchoredPosition = new Vector3(TilesXpos[m], TilespozY, transform.position.z);
+        newTile.GetComponent<RectTransform>().anchoredPosition = new Vector3(TilesXpos[pos], TilespozY, transform.position.z);
         newTile.transform.SetParent(MainUI.transform, false);
 
     }
